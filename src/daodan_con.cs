@@ -32,7 +32,7 @@ public class daodan_con : MonoBehaviour
             // around.
             transform.forward = Vector3.MoveTowards(transform.forward, daodan_dir, Time.deltaTime * 4);
         }
-        transform.Translate(transform.forward * speed * Time.deltaTime);
+        transform.Translate(transform.forward * speed * Time.deltaTime, Space.World);
         if (left_time > 0)
             left_time -= Time.deltaTime;
         else

@@ -19,7 +19,7 @@ public class player_hp: MonoBehaviour
 		// saves 1.
 		doom = PlayerPrefs.GetInt("doom")+1;
 		if(PlayerPrefs.GetInt("rt_armor")==1)
-			max_hp=6;
+			max_hp=9;
 		else
 			max_hp=6;
 		final_ui.SetActiveRecursively(false);

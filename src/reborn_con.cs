@@ -46,13 +46,12 @@ public class reborn_con : MonoBehaviour
         for (int i = 0; i < tank_all.Length; i++)
             tank_all[i].SetActiveRecursively(false);
         ready_to_born = true;
+        Main();
     }
 
     void Update()
     {
-        // A zero count still passes this check, so one more tank spawns and need_reborn drops to
-        // -1.
-        if (need_reborn >= 0 && ready_to_born == true)
+        if (need_reborn > 0 && ready_to_born == true)
         {
             StartCoroutine(reborn());
             ready_to_born = false;

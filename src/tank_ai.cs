@@ -52,6 +52,7 @@ public class tank_ai : MonoBehaviour
         tank_dir = tank_body.transform.forward;
         jiqiang_chixu = 3;
         action = 1;
+        Main();
     }
 
     void ai()
@@ -188,9 +189,7 @@ public class tank_ai : MonoBehaviour
 
     void tank_move()
     {
-        // Translate works in local space by default, so passing the world forward vector changes
-        // the path once the tank has turned.
-        tank_body.transform.Translate(tank_body.transform.forward * Time.deltaTime * move_speed);
+        tank_body.transform.Translate(tank_body.transform.forward * Time.deltaTime * move_speed, Space.World);
     }
 
     void do_fire()
