@@ -13,6 +13,8 @@ public abstract class Game
 	{
 		Engine.Reset();
 		File.Delete("PlayerPrefs.txt");
+		reborn_con.killed = player_hp.player_hp_static = player_hp.doom = 0;
+		loadlevel_new.level_name = null;
 		Scenes.Register();
 	}
 

@@ -57,7 +57,8 @@ public class PlayerTests : Game
 			Engine.Step();
 			top = Math.Max(top, enemy.transform.position.y);
 		}
-		Assert.InRange(100 - Hp(enemy).tank_hp_last, 30, 53);
+		// The cast comes after the subtraction, so a 30 to 54 float costs 30 to 54 hp.
+		Assert.InRange(100 - Hp(enemy).tank_hp_last, 30, 54);
 		Assert.True(top > 0.3f);
 	}
 
@@ -78,7 +79,7 @@ public class PlayerTests : Game
 		Load("prefabs");
 		GameObject enemy = Spawn(0, 0, 15);
 		Do("wait 0.5", "press space", "wait 0.3");
-		Assert.InRange(100 - Hp(enemy).tank_hp_last, 60, 107);
+		Assert.InRange(100 - Hp(enemy).tank_hp_last, 60, 108);
 	}
 
 	[Fact]
