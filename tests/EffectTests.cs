@@ -52,11 +52,12 @@ public class EffectTests : Game
 		Player.transform.position = new Vector3(0, 2, 0);
 		Player.transform.eulerAngles = new Vector3(30, 0, 0);
 		shadow.localPosition = new Vector3(3, 0, 0);
+		int frames = 0;
+		for (; frames <= 60 && shadow.localPosition.x > 0.001f; frames++) Engine.Step();
+		Assert.InRange(frames, 1, 60);
 		Do("wait 0.04");
 		Assert.Equal(0, shadow.position.y, 3);
 		Assert.Equal(0, shadow.forward.y, 3);
-		Do("wait 2");
-		Assert.Equal(0, shadow.localPosition.x, 3);
 	}
 
 	[Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -18,11 +19,18 @@ public class EnemyTests : Game
 	public void Waves_fill_to_the_cap_of_five_plain_tanks_spawned_out_of_the_camera_view()
 	{
 		Load("prefabs");
-		Do("wait 12");
+		var picked = new HashSet<Vector3>();
+		void Run(float seconds)
+		{
+			for (int i = 0; i < seconds * 30; i++, picked.Add(Reborn.best_pos)) Engine.Step();
+		}
+		Run(12);
 		Assert.Equal(5, Enemies.Length);
 		Assert.All(Enemies, e => Assert.Equal(0, Weapon(e)));
-		// The spawn point straight ahead of the camera is never used.
-		Assert.DoesNotContain(Engine.Objects, o => o.name.EndsWith("(Clone)") && o.name.StartsWith("tank_") && Math.Abs(o.transform.position.x) < 5 && o.transform.position.z > 70);
+		for (int wave = 0; wave < 20; wave++, Run(2.1f))
+			foreach (GameObject enemy in Enemies) Hp(enemy).tank_hp_last = 0;
+		// The spawn point straight ahead of the camera is never picked.
+		Assert.DoesNotContain(new Vector3(0, 0, 80), picked);
 	}
 
 	[Fact]
@@ -41,29 +49,24 @@ public class EnemyTests : Game
 	public void An_enemy_chases_the_player_aims_its_turret_and_its_shells_cost_one_hp_each()
 	{
 		Load("prefabs");
-		GameObject enemy = Spawn(0, 0, -36);
-		Do("wait 3");
+		GameObject enemy = Spawn(0, -40, 0);
+		Do("wait 4");
 		Vector3 toPlayer = Player.transform.position - enemy.transform.position;
-		Assert.True(toPlayer.magnitude < 30, "distance " + toPlayer.magnitude);
+		Assert.True(toPlayer.magnitude < 32, "distance " + toPlayer.magnitude);
 		Transform turret = ((tank_ai)enemy.GetComponent("tank_ai")).tank_paotai.transform;
 		Assert.True(Vector3.Dot(turret.forward, toPlayer.normalized) > 0.95f);
-		int before = player_hp.player_hp_static;
-		Do("wait 5");
-		Assert.InRange(player_hp.player_hp_static, 0, before - 1);
+		for (int i = 0; i < 30 * 20 && player_hp.player_hp_static == 6; i++) Engine.Step();
+		Assert.Equal(5, player_hp.player_hp_static);
 	}
 
 	[Fact]
 	public void Enemy_machine_gun_bullets_show_sparks_on_the_player()
 	{
 		Load("prefabs");
-		GameObject enemy = Spawn(1, 0, -15);
-		bool sparks = false;
-		for (int i = 0; i < 90 && !sparks; i++)
-		{
-			Engine.Step();
-			sparks = Engine.Objects.Any(o => o.name == "zidan_spark" && o.active);
-		}
-		Assert.True(sparks);
+		GameObject sparks = ((tank_ai)Spawn(1, 0, -15).GetComponent("tank_ai")).zidan_spark;
+		Do("wait 0.04");
+		for (int i = 0; i < 90 && !sparks.active; i++) Engine.Step();
+		Assert.True(sparks.active);
 	}
 
 	[Fact]

@@ -92,8 +92,8 @@ public class PlayerTests : Game
 		Assert.True(Tank.jiqiang_fire.renderer.enabled);
 		int lost = 100 - Hp(enemy).tank_hp_last;
 		Assert.True(lost >= 18 && lost % 9 == 0, "lost " + lost);
-		Assert.NotEmpty(Live("zidan_spark(Clone)"));
-		Assert.NotEmpty(Live("zidan_smork(Clone)"));
+		Assert.Contains(Live("zidan_spark(Clone)"), o => o.active);
+		Assert.Contains(Live("zidan_smork(Clone)"), o => o.active);
 		Do("release space", "wait 0.1");
 		Assert.False(Tank.tank_jiqiang.particleEmitter.emit);
 		Assert.False(Tank.jiqiang_fire.renderer.enabled);
@@ -103,8 +103,8 @@ public class PlayerTests : Game
 	public void Missiles_home_in_on_the_enemy_tanks()
 	{
 		Load("prefabs");
-		Spawn(0, 25, 25);
-		Spawn(0, -25, 10);
+		Spawn(0, 0, -60);
+		Spawn(0, 10, -70);
 		Do("wait 0.5");
 		int targets = Enemies.Length;
 		Do("press escape", "release escape", "wait 0.04", "press escape", "release escape", "wait 0.04", "press space", "release space", "wait 6");
