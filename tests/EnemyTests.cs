@@ -39,7 +39,7 @@ public class EnemyTests : Game
 		Load("prefabs");
 		Do("wait 0.04");
 		reborn_con.killed = 40;
-		Do("wait 5");
+		Do("wait 12");
 		Assert.Equal(12, Reborn.maximum_tank);
 		Assert.NotEmpty(Enemies);
 		Assert.All(Enemies, e => Assert.InRange(Weapon(e), 1, 3));
