@@ -55,10 +55,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			NextFrame();
-			held.Clear();
-			down.Clear();
-			up.Clear();
+			foreach (HashSet<string> keys in new[] { held, down, up, pressing, releasing }) keys.Clear();
 			touches = new Touch[0];
 		}
 	}

@@ -106,7 +106,7 @@ namespace UnityEngine
 	public class Transform : Component
 	{
 		Transform parentTransform;
-		internal List<Transform> children = new List<Transform>();
+		internal readonly List<Transform> children = new List<Transform>();
 		public Vector3 localPosition { get; set; }
 		internal Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale { get; set; } = new Vector3(1, 1, 1);
@@ -152,13 +152,5 @@ namespace UnityEngine
 		}
 		public void LookAt(Transform target) => forward = target.position - position;
 		public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
-
-		internal override Component CloneTo(GameObject go)
-		{
-			Transform t = (Transform)base.CloneTo(go);
-			t.parentTransform = null;
-			t.children = new List<Transform>();
-			return t;
-		}
 	}
 }
