@@ -63,7 +63,8 @@ namespace UnityEngine
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
 		{
 			hitInfo = default;
-			float[] o = { origin.x, origin.y, origin.z }, d = { direction.normalized.x, direction.normalized.y, direction.normalized.z };
+			Vector3 n = direction.normalized;
+			float[] o = { origin.x, origin.y, origin.z }, d = { n.x, n.y, n.z };
 			foreach (Collider c in Colliders())
 			{
 				float[] lo = { c.min.x, c.min.y, c.min.z }, hi = { c.max.x, c.max.y, c.max.z };
