@@ -3,6 +3,16 @@ using Xunit;
 
 public class ScreenTests : Game
 {
+	/// <summary>A round that ends with this score against the stored best.</summary>
+	static void EndWith(int score, int best)
+	{
+		PlayerPrefs.SetInt("best", best);
+		Load("prefabs");
+		Do("wait 0.1");
+		reborn_con.killed = score;
+		GameOver();
+	}
+
 	[Fact]
 	public void Game_over_hides_the_game_ui_shows_the_final_screen_and_saves_unused_bombs()
 	{
@@ -34,11 +44,7 @@ public class ScreenTests : Game
 	[Fact]
 	public void The_final_screen_shows_the_old_best_the_score_and_saves_a_new_record()
 	{
-		PlayerPrefs.SetInt("best", 3);
-		Load("prefabs");
-		Do("wait 0.1");
-		reborn_con.killed = 5;
-		GameOver();
+		EndWith(5, 3);
 		Assert.Equal(new[] { "3", "5" }, new[] { Text("best_text"), Text("score_text") });
 		Assert.True(Find("new_record").renderer.enabled);
 		Assert.Equal(5, PlayerPrefs.GetInt("best"));
@@ -47,11 +53,7 @@ public class ScreenTests : Game
 	[Fact]
 	public void A_lower_score_keeps_the_best()
 	{
-		PlayerPrefs.SetInt("best", 10);
-		Load("prefabs");
-		Do("wait 0.1");
-		reborn_con.killed = 5;
-		GameOver();
+		EndWith(5, 10);
 		Assert.False(Find("new_record").renderer.enabled);
 		Assert.Equal(10, PlayerPrefs.GetInt("best"));
 	}

@@ -127,14 +127,14 @@ namespace UnityEngine
 			catch (TargetInvocationException e) { Console.Error.WriteLine(e.InnerException); }
 		}
 
-		internal static void Resume(Routine r, bool started)
+		internal static void Resume(Routine r, bool isNew)
 		{
 			try
 			{
 				if (r.co.MoveNext())
 				{
 					r.wait = r.co.Current is WaitForSeconds w ? w.seconds : 0;
-					if (started) routines.Add(r);
+					if (isNew) routines.Add(r);
 					return;
 				}
 			}
