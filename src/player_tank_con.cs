@@ -7,6 +7,7 @@ public class player_tank_con: MonoBehaviour
 	public GameObject paotai_body;
 	public GameObject tank_body;
 	public float tank_speed;
+	public float tank_speed_max;
 	public Vector3 tank_dir;
 	
 	//摄像机
@@ -74,6 +75,7 @@ public class player_tank_con: MonoBehaviour
 			tank_speed = 7;
 		else
 			tank_speed = 5;
+		tank_speed_max = tank_speed;
 		if(PlayerPrefs.GetInt("rt_reload")==1)
 			reload_speed = 0.15f;
 		else
@@ -148,7 +150,7 @@ public class player_tank_con: MonoBehaviour
 			// Movement is relative to the camera. The y part is zeroed so the tank stays level.
 			tank_dir = camera_player.transform.TransformDirection(new Vector3(-move_dir.x, 0, -move_dir.y)).normalized;
 			tank_dir.y = 0;
-			tank_speed = 10;
+			tank_speed = tank_speed_max;
 			
 			//顺滑的坦克转角
 			tank_body.transform.forward = Vector3.Lerp(tank_body.transform.forward, tank_dir, Time.deltaTime*10);
@@ -159,7 +161,7 @@ public class player_tank_con: MonoBehaviour
 		else if(Input.GetAxis("Horizontal")!=0 ||Input.GetAxis("Vertical")!=0) {
 			tank_dir = camera_player.transform.TransformDirection(new Vector3(Input.GetAxis("Horizontal"), 0, Input.GetAxis("Vertical"))).normalized; 
 			tank_dir.y = 0;
-			tank_speed = 10;
+			tank_speed = tank_speed_max;
 			//顺滑的坦克转角
 			tank_body.transform.forward = Vector3.Lerp(tank_body.transform.forward, tank_dir, Time.deltaTime*10);
 
@@ -313,7 +315,8 @@ public class player_tank_con: MonoBehaviour
 	 			daodan_copy.transform.parent = null;
 	 			daodan_con daodan = null;
 	 			daodan = daodan_copy.GetComponent("daodan_con") as daodan_con;
-	 			daodan.target = ais[Random.Range(0, ais.Length)];
+	 			if(ais.Length>0)
+	 				daodan.target = ais[Random.Range(0, ais.Length)];
 	 				float x;
 					// The yaw offset is 18° × (i-10): i=0 gives -180°, i=10 gives 0° and i=39
 					// gives +522°. The 40 missiles make two full rings.

@@ -55,6 +55,7 @@ public class zidan_con: MonoBehaviour
 			ai_hp = other.GetComponent("ai_hp") as ai_hp;
 			// Each bullet hit takes 9 from the tank's remaining hp.
 			ai_hp.tank_hp_last = ai_hp.tank_hp_last -9;
+			Destroy(zidan);
 		
 		
 		}

@@ -34,7 +34,7 @@ public class EffectTests : Game
 	{
 		Load("prefabs");
 		Do("wait 0.1");
-		Player.transform.position = new Vector3(0, 0.25f, 96);
+		Player.transform.position = new Vector3(0, 0.25f, 97);
 		Do("press w", "wait 0.3");
 		Renderer outline = Engine.Objects.First(o => o.name == "bound" && o.transform.position.z > 90).renderer;
 		Assert.True(outline.enabled);

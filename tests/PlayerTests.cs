@@ -13,14 +13,22 @@ public class PlayerTests : Game
 		Load("prefabs");
 		Do("wait 1");
 		Vector3 start = Player.transform.position;
-		Do("press d", "wait 1");
-		Assert.True(Player.transform.position.x - start.x > 5);
+		Do("press d", "wait 2");
+		float plain = Player.transform.position.x - start.x;
+		Assert.True(plain > 5);
 		Assert.True(Tank.tank_smork.particleEmitter.emit);
 		Do("release d", "wait 2");
 		Assert.False(Tank.tank_smork.particleEmitter.emit);
 		start = Player.transform.position;
 		Do("drag 200 240 200 400 1", "wait 1");
 		Assert.True(Player.transform.position.z - start.z > 3);
+		// The speed upgrade drives faster.
+		PlayerPrefs.SetInt("rt_speed", 1);
+		Load("prefabs");
+		Do("wait 1");
+		start = Player.transform.position;
+		Do("press d", "wait 2");
+		Assert.True(Player.transform.position.x - start.x > plain * 1.3f);
 	}
 
 	[Fact]
@@ -86,12 +94,14 @@ public class PlayerTests : Game
 	public void The_machine_gun_fires_while_space_is_held_for_nine_hp_a_hit_with_sparks_and_smoke()
 	{
 		Load("prefabs");
-		GameObject enemy = Spawn(0, 0, 12);
+		GameObject enemy = Spawn(0, 0, 12), behind = Spawn(0, 0, 18);
 		Do("press escape", "release escape", "wait 0.5", "press space", "wait 0.5");
 		Assert.True(Tank.tank_jiqiang.particleEmitter.emit);
 		Assert.True(Tank.jiqiang_fire.renderer.enabled);
 		int lost = 100 - Hp(enemy).tank_hp_last;
 		Assert.True(lost >= 18 && lost % 9 == 0, "lost " + lost);
+		// A bullet stops at the first tank it hits.
+		Assert.Equal(100, Hp(behind).tank_hp_last);
 		Assert.Contains(Live("zidan_spark(Clone)"), o => o.active);
 		Assert.Contains(Live("zidan_smork(Clone)"), o => o.active);
 		Do("release space", "wait 0.1");
