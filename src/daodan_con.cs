@@ -46,24 +46,22 @@ public class daodan_con : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        GameObject bomb = null;
         if (other.CompareTag("ground"))
         {
-            bomb = (GameObject)UnityEngine.Object.Instantiate(daodan_smork, transform.position, daodan_smork.transform.rotation);
+            GameObject bomb = (GameObject)UnityEngine.Object.Instantiate(daodan_smork, transform.position, daodan_smork.transform.rotation);
             bomb.SetActiveRecursively(true);
             Destroy(gameObject);
         }
         if (other.CompareTag("ai_tank"))
         {
-            bomb = (GameObject)UnityEngine.Object.Instantiate(daodan_smork, transform.position, daodan_smork.transform.rotation);
+            GameObject bomb = (GameObject)UnityEngine.Object.Instantiate(daodan_smork, transform.position, daodan_smork.transform.rotation);
             bomb.SetActiveRecursively(true);
             Destroy(gameObject);
             // Only a tank near the ground is knocked upward, so a tank already in the air doesn't
             // get pushed higher.
             if (other.transform.position.y < 0.3f)
                 other.gameObject.rigidbody.AddForceAtPosition(Vector3.up * 100, transform.position);
-            ai_hp aihp = null;
-            aihp = (ai_hp)other.GetComponent("ai_hp");
+            ai_hp aihp = (ai_hp)other.GetComponent("ai_hp");
             aihp.tank_hp_last -= 75;
         }
     }

@@ -28,25 +28,23 @@ public class paodan_con : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        GameObject bomb = null;
         if (other.CompareTag("ground"))
         {
-            bomb = (GameObject)UnityEngine.Object.Instantiate(paodan_smork, transform.position, paodan_smork.transform.rotation);
+            GameObject bomb = (GameObject)UnityEngine.Object.Instantiate(paodan_smork, transform.position, paodan_smork.transform.rotation);
             bomb.SetActiveRecursively(true);
             Destroy(gameObject);
         }
         if (other.CompareTag("ai_tank"))
         {
-            bomb = (GameObject)UnityEngine.Object.Instantiate(paodan_smork, transform.position, paodan_smork.transform.rotation);
+            GameObject bomb = (GameObject)UnityEngine.Object.Instantiate(paodan_smork, transform.position, paodan_smork.transform.rotation);
             bomb.SetActiveRecursively(true);
             if (other.transform.position.y < 0.3f)
                 other.gameObject.rigidbody.AddForceAtPosition(Vector3.up * 100, transform.position);
             Destroy(gameObject);
-            ai_hp ai_hp = null;
-            ai_hp = (ai_hp)other.GetComponent("ai_hp");
+            ai_hp ai_hp = (ai_hp)other.GetComponent("ai_hp");
             // Damage is a random float in [damage, 1.8×damage), cast to an int. With 30 that is 30
             // to 53; with 60 it is 60 to 107.
-            ai_hp.tank_hp_last = (int)(ai_hp.tank_hp_last - UnityEngine.Random.Range((float)damage, damage + damage * 0.8f));
+            ai_hp.tank_hp_last = (int)(ai_hp.tank_hp_last - UnityEngine.Random.Range(damage, damage + damage * 0.8f));
         }
     }
 }

@@ -198,8 +198,7 @@ public class tank_ai : MonoBehaviour
         {
             tank_fire.SetActiveRecursively(true);
             tank_fire_smork.particleEmitter.Emit();
-            GameObject tank_paodan = null;
-            tank_paodan = (GameObject)UnityEngine.Object.Instantiate(paodan, paodan.transform.position, paodan.transform.rotation);
+            GameObject tank_paodan = (GameObject)UnityEngine.Object.Instantiate(paodan, paodan.transform.position, paodan.transform.rotation);
             tank_paodan.transform.parent = null;
             tank_paodan.active = true;
             // Launch force grows with range: a shecheng of 30 gives a push of 2100.
@@ -223,11 +222,10 @@ public class tank_ai : MonoBehaviour
         }
         if (zidan_next <= 0)
         {
-            GameObject tank_paodan = null;
-            tank_paodan = (GameObject)UnityEngine.Object.Instantiate(tank_zidan, tank_zidan.transform.position, tank_zidan.transform.rotation);
-            tank_paodan.transform.parent = null;
-            tank_paodan.active = true;
-            tank_paodan.rigidbody.AddRelativeForce(Vector3.forward * 4000);
+            GameObject tank_zidan_copy = (GameObject)UnityEngine.Object.Instantiate(tank_zidan, tank_zidan.transform.position, tank_zidan.transform.rotation);
+            tank_zidan_copy.transform.parent = null;
+            tank_zidan_copy.active = true;
+            tank_zidan_copy.rigidbody.AddRelativeForce(Vector3.forward * 4000);
             zidan_next = 0.3f;
         }
         if (!jiqiang_fire.renderer.enabled)
@@ -271,8 +269,7 @@ public class tank_ai : MonoBehaviour
         transform.position = hidden_pos;
         shadow.SetActiveRecursively(false);
         yield return new WaitForSeconds(1);
-        ai_hp ai_hp = null;
-        ai_hp = (ai_hp)gameObject.GetComponent("ai_hp");
+        ai_hp ai_hp = (ai_hp)gameObject.GetComponent("ai_hp");
         ai_hp.tank_hp_last -= 300;
     }
 

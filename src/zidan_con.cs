@@ -26,33 +26,29 @@ public class zidan_con: MonoBehaviour
 	
 	public void OnTriggerEnter (Collider other)
 	{
-		GameObject copy = null;
-		GameObject copy1 = null;
-		Vector3 pos;
 		if(other.CompareTag("ground"))
 			{
-				copy = Instantiate(zidan_smork, this.transform.position, zidan_smork.transform.rotation) as GameObject;
-				pos = copy.transform.position;
+				GameObject smork_copy = Instantiate(zidan_smork, this.transform.position, zidan_smork.transform.rotation) as GameObject;
+				Vector3 pos = smork_copy.transform.position;
 				// The impact smoke is placed on the ground plane no matter the hit height.
 				pos.y = 0;
-				copy.transform.position = pos;
-				copy.SetActiveRecursively(true);
+				smork_copy.transform.position = pos;
+				smork_copy.SetActiveRecursively(true);
 				// This destroys the zidan object, not necessarily this one.
 				Destroy(zidan);
 		}
 
 		if(other.CompareTag("ai_tank")) {
 		
-			copy1 = Instantiate(zidan_spark, this.transform.position, zidan_spark.transform.rotation) as GameObject;
-			copy1.SetActiveRecursively(true);
+			GameObject spark_copy = Instantiate(zidan_spark, this.transform.position, zidan_spark.transform.rotation) as GameObject;
+			spark_copy.SetActiveRecursively(true);
 			
-			copy = Instantiate(zidan_smork, this.transform.position, zidan_smork.transform.rotation) as GameObject;
-			pos = copy.transform.position;
+			GameObject smork_copy = Instantiate(zidan_smork, this.transform.position, zidan_smork.transform.rotation) as GameObject;
+			Vector3 pos = smork_copy.transform.position;
 			pos.y = 0;
-			copy.transform.position = pos;
-			copy.SetActiveRecursively(true);
-			ai_hp ai_hp = null;
-			ai_hp = other.GetComponent("ai_hp") as ai_hp;
+			smork_copy.transform.position = pos;
+			smork_copy.SetActiveRecursively(true);
+			ai_hp ai_hp = other.GetComponent("ai_hp") as ai_hp;
 			// Each bullet hit takes 9 from the tank's remaining hp.
 			ai_hp.tank_hp_last = ai_hp.tank_hp_last -9;
 			Destroy(zidan);
