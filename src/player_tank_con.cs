@@ -179,10 +179,9 @@ public class player_tank_con: MonoBehaviour
 		// The turret chases the camera heading quickly. The y part is then flattened so the turret
 		// only turns in yaw.
 		paotai.transform.forward = Vector3.Lerp(paotai.transform.forward, camera_player.transform.forward, Time.deltaTime*40);
-		Vector3 paotai_y_org;
-		paotai_y_org = paotai.transform.forward;
-		paotai_y_org.y = 0;
-		paotai.transform.forward = paotai_y_org;
+		Vector3 paotai_forward = paotai.transform.forward;
+		paotai_forward.y = 0;
+		paotai.transform.forward = paotai_forward;
 		
 		
 		//屏蔽射击
@@ -241,8 +240,7 @@ public class player_tank_con: MonoBehaviour
  		if(paodan_next<=0) {
  			paodan_fire.SetActiveRecursively(true);
 			tank_fire_smork.particleEmitter.Emit();
-			GameObject paodan_copy = null;
- 			paodan_copy = Instantiate(paodan, paodan.transform.position, paodan.transform.rotation) as GameObject;
+			GameObject paodan_copy = Instantiate(paodan, paodan.transform.position, paodan.transform.rotation) as GameObject;
  			paodan_copy.transform.parent = null;
  			paodan_copy.active = true;
  			// range sets the launch force, so a larger value means a faster, farther shell.
@@ -269,8 +267,7 @@ public class player_tank_con: MonoBehaviour
 		}
 		
 		if(zidan_next<=0) {
-			GameObject tank_zidan_copy = null;
- 			tank_zidan_copy = Instantiate(tank_zidan, tank_zidan.transform.position, tank_zidan.transform.rotation) as GameObject;
+			GameObject tank_zidan_copy = Instantiate(tank_zidan, tank_zidan.transform.position, tank_zidan.transform.rotation) as GameObject;
  			tank_zidan_copy.transform.parent = null;
  			tank_zidan_copy.active = true;
  			tank_zidan_copy.rigidbody.AddRelativeForce(Vector3.forward*4000);
@@ -304,27 +301,20 @@ public class player_tank_con: MonoBehaviour
 	public IEnumerator do_daodan() {
 			// Every call fires a full 40, and calls can overlap as separate coroutines.
 			daodan_left = 40;
-			GameObject[] ais;
-			int i;
 			// Targets are collected once, so tanks that spawn during the 2 s volley (40 × 0.05 s)
 			// are not picked.
-			ais = GameObject.FindGameObjectsWithTag("ai_tank");
-			for(i = 0; i<daodan_left; i ++) {
-				GameObject daodan_copy = null;
-	 			daodan_copy = Instantiate(tank_daodan, tank_daodan.transform.position, tank_daodan.transform.rotation) as GameObject;
+			GameObject[] ais = GameObject.FindGameObjectsWithTag("ai_tank");
+			for(int i = 0; i<daodan_left; i ++) {
+				GameObject daodan_copy = Instantiate(tank_daodan, tank_daodan.transform.position, tank_daodan.transform.rotation) as GameObject;
 	 			daodan_copy.transform.parent = null;
-	 			daodan_con daodan = null;
-	 			daodan = daodan_copy.GetComponent("daodan_con") as daodan_con;
+	 			daodan_con daodan = daodan_copy.GetComponent("daodan_con") as daodan_con;
 	 			if(ais.Length>0)
 	 				daodan.target = ais[Random.Range(0, ais.Length)];
-	 				float x;
 					// The yaw offset is 18° × (i-10): i=0 gives -180°, i=10 gives 0° and i=39
 					// gives +522°. The 40 missiles make two full rings.
-					x = daodan_copy.transform.localEulerAngles.y+18*(i-10);
-					Vector3 w_org;
-					w_org = daodan_copy.transform.localEulerAngles;
-					w_org.y = x;
-					daodan_copy.transform.localEulerAngles = w_org;
+					Vector3 angles = daodan_copy.transform.localEulerAngles;
+					angles.y += 18*(i-10);
+					daodan_copy.transform.localEulerAngles = angles;
 					
 	 			daodan_copy.active = true;
 	 			tank_daodan_smork.particleEmitter.Emit();
@@ -337,19 +327,14 @@ public class player_tank_con: MonoBehaviour
 	public void do_doom() {
 		// One charge is spent per call even if no tanks are found.
 		if(player_hp.doom>0) {
-			GameObject[] ais1;
-			int o;
-			ais1 = GameObject.FindGameObjectsWithTag("ai_tank");
-			for(o = 0; o<ais1.Length; o ++) {
-					GameObject copy1 = null;
-		 			copy1 = Instantiate(tank_doom, ais1[o].transform.position, tank_doom.transform.rotation) as GameObject;
-		 			copy1.SetActiveRecursively(true);
+			GameObject[] ais = GameObject.FindGameObjectsWithTag("ai_tank");
+			for(int i = 0; i<ais.Length; i ++) {
+		 			GameObject doom_copy = Instantiate(tank_doom, ais[i].transform.position, tank_doom.transform.rotation) as GameObject;
+		 			doom_copy.SetActiveRecursively(true);
 		 			
-		 			GameObject copy2 = null;
-		 			copy2 = Instantiate(daodan_smork, ais1[o].transform.position, daodan_smork.transform.rotation) as GameObject;
-		 			copy2.SetActiveRecursively(true);
-		 			ai_hp ai = null;
-		 			ai = ais1[o].GetComponent("ai_hp") as ai_hp;
+		 			GameObject smork_copy = Instantiate(daodan_smork, ais[i].transform.position, daodan_smork.transform.rotation) as GameObject;
+		 			smork_copy.SetActiveRecursively(true);
+		 			ai_hp ai = ais[i].GetComponent("ai_hp") as ai_hp;
 		 			// A fixed 900 is subtracted from each tagged tank in one blast.
 		 			ai.tank_hp_last = ai.tank_hp_last - 900;
 					
