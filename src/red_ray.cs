@@ -9,10 +9,9 @@ public class red_ray: MonoBehaviour
 		RaycastHit hit;
 		Physics.Raycast(this.transform.position, this.transform.up, out hit, 10000);
 		// With no hit within 10000, hit keeps its default and the beam's length becomes 0.
-		float r = hit.distance; 
-		Vector3 yynh = this.transform.localScale;
-		yynh.y = r;
-		this.transform.localScale = yynh;
+		Vector3 scale = this.transform.localScale;
+		scale.y = hit.distance;
+		this.transform.localScale = scale;
 	
 	}
 }

@@ -5,14 +5,12 @@ public class shadow_con: MonoBehaviour
 	public GameObject shadow;
 	public void Update ()
 	{
-		int z = 0; 
 		Vector3 pos = shadow.transform.position;
 		// This keeps the shadow pinned to y=0 and level while its parent moves and tilts.
-		pos.y = z;
+		pos.y = 0;
 		shadow.transform.position = pos;
-		int tt = 0; 
 		Vector3 forward = shadow.transform.forward;
-		forward.y = tt;
+		forward.y = 0;
 		shadow.transform.forward = forward;
 	
 	}

@@ -21,23 +21,18 @@ public class tex_ani: MonoBehaviour
 			int sca = Random.Range(4,7);
 			Vector3 scale = parent_org.transform.localScale;
 			scale.x = sca;
-			parent_org.transform.localScale = scale;
-			float sc = parent_org.transform.localScale.x;
-			scale = parent_org.transform.localScale;
-			scale.y = sc;
+			scale.y = sca;
 			parent_org.transform.localScale = scale;
 		}
 		// A random 180° flip varies repeated explosions.
 		if(Random.value >0.5f) {
-			int yt = 180;
 			Vector3 angles = transform.localEulerAngles;
-			angles.y = yt;
+			angles.y = 180;
 			transform.localEulerAngles = angles;
 		}
 		else{
-			int rty = 0;
 			Vector3 angles = transform.localEulerAngles;
-			angles.y = rty;
+			angles.y = 0;
 			transform.localEulerAngles = angles;
 		}
 	}
@@ -79,13 +74,11 @@ public class tex_ani: MonoBehaviour
 		// upright and placed on the ground.
 		parent_org.transform.forward = -Camera.main.transform.forward;
 		if(!paodan_bomb) {
-			int t = 0; 
 			Vector3 forward = parent_org.transform.forward;
-			forward.y = t;
+			forward.y = 0;
 			parent_org.transform.forward = forward;
-			int q = 0; 
 			Vector3 pos = parent_org.transform.position;
-			pos.y = q;
+			pos.y = 0;
 			parent_org.transform.position = pos;
 		}
 	}
