@@ -19,9 +19,7 @@ public class reborn_con : MonoBehaviour
 
 	void find_all_tank()
     {
-		GameObject[] aaa = null;
-		aaa = GameObject.FindGameObjectsWithTag("ai_tank");
-		tank_num = aaa.Length;
+		tank_num = GameObject.FindGameObjectsWithTag("ai_tank").Length;
         // The cap rises with kills, from 5 up to 20. Between 101 and 150 kills no branch matches,
         // so the cap keeps its last value of 15.
         if (killed <= 10)
@@ -98,27 +96,22 @@ public class reborn_con : MonoBehaviour
     /// </summary>
     void find_best()
     {
-        bool isprefect = false;
-        if (isprefect == false)
+        int id = UnityEngine.Random.Range(0, reborn_pos.Length);
+        Vector3 dir1 = reborn_pos[id].transform.position - Camera.main.transform.position;
+        dir1.y = 0;
+        dir1 = dir1.normalized;
+        Vector3 dir2 = Camera.main.transform.forward;
+        dir2.y = 0;
+        float dot = Vector3.Dot(dir2, dir1);
+        if (dot >= 0.8f)
+            return;
+        else
         {
-            int id = UnityEngine.Random.Range(0, reborn_pos.Length);
-            Vector3 dir1 = reborn_pos[id].transform.position - Camera.main.transform.position;
-            dir1.y = 0;
-            dir1 = dir1.normalized;
-            Vector3 dir2 = Camera.main.transform.forward;
-            dir2.y = 0;
-            float dot = Vector3.Dot(dir2, dir1);
-            if (dot >= 0.8f)
-                return;
-            else
-            {
-                best_pos = reborn_pos[id].transform.position;
-                isprefect = true;
-                // Points farther than 50 units are switched off after use; they stay in the array
-                // and can still be picked.
-                if (Vector3.Distance(reborn_pos[id].transform.position, Camera.main.transform.position) > 50)
-                    reborn_pos[id].active = false;
-            }
+            best_pos = reborn_pos[id].transform.position;
+            // Points farther than 50 units are switched off after use; they stay in the array
+            // and can still be picked.
+            if (Vector3.Distance(reborn_pos[id].transform.position, Camera.main.transform.position) > 50)
+                reborn_pos[id].active = false;
         }
     }
 
