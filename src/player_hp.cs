@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class player_hp: MonoBehaviour
 {
-	public int o;
+	public int hp;
 	public static int player_hp_static;
 	public static int doom;
 	
@@ -12,7 +12,7 @@ public class player_hp: MonoBehaviour
 	
 	public void Start ()
 	{
-		o = 6;
+		hp = 6;
 		player_hp_static = 6;
 		// The stored count gets one extra bomb each round. On death doom-1 is saved, so unused
 		// bombs carry over and the extra one doesn't. Example: stored 2 gives 3 now; using one
@@ -28,7 +28,7 @@ public class player_hp: MonoBehaviour
 	
 	public void Update ()
 	{
-		o = player_hp_static;
+		hp = player_hp_static;
 	
 		// Caps healing at max_hp before the death check.
 		if(player_hp_static>=max_hp)
